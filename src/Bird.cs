@@ -21,8 +21,8 @@ public class Bird : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Stops moving once it reaches a node with no next node.
-        if (currentNode.hasNextNode())
+        // Stops moving once it reaches, within NodeThreshold, a node with no next node.
+        if (currentNode.hasNextNode() || Vector3.Distance(myTransform.position, currentNode.transform.position) > NodeThreshold)
         {
             //Calculate distance between bird and currentNode.
             float dist = Vector3.Distance(myTransform.position, currentNode.transform.position);
