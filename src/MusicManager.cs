@@ -69,8 +69,7 @@ public class MusicManager : MonoBehaviour
         // Turns a time of day from -1 to 1 into a range from 0 to 1; for example 0.5 gives 0.75.
         float maxSong = (timeOfDay + 1) / 2; 
 
-        // For negative times the two volumes are swapped, so daytime already has day music at 0.5
-        // or louder. For example, -0.5 gives day 0.75 and night 0.25.
+        // Day music follows maxSong and night music the rest, so -0.5 gives day 0.25 and night 0.75.
         if (timeOfDay >= 0)
         {
             // nightMusic is indexed with the dayMusic count, so it needs at least as many entries.
@@ -88,8 +87,8 @@ public class MusicManager : MonoBehaviour
         {
             for (int i = 0; i < dayMusic.Length; i++)
             {
-                dayMusic[i].GetComponent<AudioSource>().volume = 1 - maxSong;
-                nightMusic[i].GetComponent<AudioSource>().volume = maxSong;
+                dayMusic[i].GetComponent<AudioSource>().volume = maxSong;
+                nightMusic[i].GetComponent<AudioSource>().volume = 1 - maxSong;
             }
             for (int i = 0; i < cricketSoundEffects.Length; i++)
             {
