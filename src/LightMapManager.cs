@@ -80,7 +80,7 @@ public class LightMapManager : IEffect
 		// entries.
 		if(timeOfDayDot <= 0)
 		{
-			lsc.a = Mathf.Lerp(lightShaftMaxA/3,lightShaftMaxA,-timeOfDayDot);
+			lsc.a = Mathf.Lerp(lightShaftMaxA,lightShaftMaxA/3,-timeOfDayDot);
 			lightShaftMat.SetColor("_TintColor",lsc);
 			
 			RenderSettings.fogColor = Vector4.Lerp(fogColor[0],fogColor[1],-timeOfDayDot);
@@ -128,7 +128,7 @@ public class LightMapManager : IEffect
 		myTransform = transform;
 	}
 	
-	public override void Enter(){}
+	public override void Enter(){ activationPosition = StatueTest.Trans.position; }
 	
 	public override void Exit(){}
 	
