@@ -150,7 +150,7 @@ public class Ribbon : MonoBehaviour
 			norms[i] = new Vector3(0, 0.7071f, 0.7071f);
 			norms[i+1] = new Vector3(0, -0.7071f, 0.7071f);
 			norms[i+2] = new Vector3(0, 0.7071f, -0.7071f);
-			norms[i+3] = new Vector3(0, 0.7071f, -0.7071f);
+			norms[i+3] = new Vector3(0, -0.7071f, -0.7071f);
 		}		
 	}
 	
