@@ -124,16 +124,14 @@ namespace UnityEngine
 
         static void Kill(Object o)
         {
-            GameObject g = o as GameObject;
-            Component c = o as Component;
             o.destroyed = true;
-            if (g != null)
+            if (o is GameObject g)
             {
                 foreach (Transform child in g.transform.children.ToList()) Kill(child.gameObject);
                 foreach (Component part in g.components) part.destroyed = true;
                 g.transform.parent = null;
             }
-            else if (c != null) c.gameObject.components.Remove(c);
+            else if (o is Component c) c.gameObject.components.Remove(c);
         }
 
         // Copies a game object with its children and components; references inside the copied tree point to the copy.

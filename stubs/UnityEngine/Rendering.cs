@@ -70,7 +70,8 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        Vector3[] points = new Vector3[0];
+        // Two positions, as a new line renderer has.
+        Vector3[] points = new Vector3[2];
         public bool useWorldSpace = true;
         public Vector3[] positions { get { return (Vector3[])points.Clone(); } }
         public void SetVertexCount(int count) { Array.Resize(ref points, count); }
