@@ -124,6 +124,7 @@ public static class Levels
         instaGrow.flowerGrow = Clip("flower_grow");
         instaGrow.shrubGrow = Clip("shrub_grow");
         instaGrow.treeGrow = Clip("tree_grow");
+        instaGrow.growTrees = true;
         foreach (string plant in new[] { "Flower", "Shrub", "Tree" }) Animated(Make(plant + "0", new Vector3(5, 0, 5), plant), "idle");
         Animated(Make("FlowerBirth", new Vector3(6, 0, 5)), "birth").gameObject.AddComponent<FlowerAnimation>();
 

@@ -191,7 +191,7 @@ public class JobTests : Game
     }
 
     [Fact]
-    public void DustPlaysByDensityAndNotInRain()
+    public void DustPlaysByDensity()
     {
         Dust dust = Get<Dust>("DustContainer");
         Run("wait 1");
@@ -359,13 +359,15 @@ public class JobTests : Game
     public void InstaGrowPosesPlantsGrownOrNot()
     {
         Run("wait 0.03");
-        Assert.Equal(0, Get<Animation>("Tree0")["tree_grow"].time);
-        Assert.True(Get<Animation>("Tree0").IsPlaying("tree_grow"));
+        Assert.Equal(60, Get<Animation>("Tree0")["tree_grow"].time);
+        Assert.Equal(0, Get<Animation>("Shrub0")["shrub_grow"].time);
+        Assert.True(Get<Animation>("Shrub0").IsPlaying("shrub_grow"));
         InstaGrow grow = Get<InstaGrow>("InstaGrow");
-        grow.growFlowers = grow.growTrees = grow.growShrubs = true;
+        grow.growFlowers = grow.growShrubs = true;
+        grow.growTrees = false;
         Run("wait 0.03");
         Assert.Equal(30, Get<Animation>("Flower0")["flower_grow"].time);
-        Assert.Equal(60, Get<Animation>("Tree0")["tree_grow"].time);
+        Assert.Equal(0, Get<Animation>("Tree0")["tree_grow"].time);
         Assert.Equal(70, Get<Animation>("Shrub0")["shrub_grow"].time);
         Assert.Equal(0, Get<Animation>("Shrub0")["shrub_grow"].speed);
     }

@@ -171,7 +171,11 @@ namespace UnityEngine
         // Poses are not computed.
         public void Sample() { }
 
-        public override string ToString() { return "Animation playing " + (playing ?? "nothing"); }
+        public override string ToString()
+        {
+            AnimationState state = playing == null ? null : this[playing];
+            return "Animation playing " + (playing ?? "nothing") + (state == null ? "" : " (time " + state.time + ", speed " + state.speed + ")");
+        }
     }
 
     public static class RenderSettings
