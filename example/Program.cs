@@ -23,7 +23,8 @@ public static class Program
 public static class Commands
 {
     public const float FrameTime = 1 / 30f;
-    static string shownLevel;
+    // The loaded level's camera: it is gone once another level, or the same one again, is loaded.
+    static Camera levelCamera;
 
     public static void Start()
     {
@@ -67,7 +68,9 @@ public static class Commands
 
     static void PrintLevel()
     {
-        if (Application.loadedLevelName != shownLevel) Console.WriteLine("Loaded level " + (shownLevel = Application.loadedLevelName));
+        if (levelCamera) return;
+        levelCamera = Camera.main;
+        Console.WriteLine("Loaded level " + Application.loadedLevelName);
     }
 
     static GameObject Find(string name)

@@ -39,7 +39,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
     }
 
     public struct LayerMask
@@ -66,7 +65,7 @@ namespace UnityEngine
             {
                 float d = c.Hit(origin, direction);
                 if (d >= 0 && d <= distance && (layerMask & 1 << c.gameObject.layer) != 0 && (hit.collider == null || d < hit.distance))
-                    hit = new RaycastHit { collider = c, distance = d, point = origin + direction * d };
+                    hit = new RaycastHit { collider = c, distance = d };
             }
             return hit.collider != null;
         }

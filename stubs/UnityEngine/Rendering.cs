@@ -160,7 +160,6 @@ namespace UnityEngine
         string playing;
         public AnimationClip clip;
 
-        public bool isPlaying { get { return playing != null; } }
         public AnimationState this[string name] { get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
 
         public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState(); }
