@@ -62,7 +62,7 @@ namespace UnityEngine
         public int lightmapIndex = -1;
 
         // Its own instance.
-        public Material material { get { return own ?? (own = new Material((Shader)null)); } set { own = value; } }
+        public Material material { get { return own ?? (own = new Material((Shader)null)); } }
         public Material[] materials { get { return new[] { material }; } }
 
         internal override void Copied() { if (own != null) own = new Material(own); }
@@ -111,7 +111,7 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         Mesh own;
-        public Mesh mesh { get { return own ?? (own = new Mesh()); } set { own = value; } }
+        public Mesh mesh { get { return own ?? (own = new Mesh()); } }
     }
 
     public class Light : Behaviour
