@@ -71,14 +71,14 @@ public class Waterfall : MonoBehaviour
                     else
                     {
                         // How long the puddle lingers depends on the stage before it: 60 s after
-                        // Piddle, or 60 + 120 = 180 s after Waterfall.
+                        // Piddle, or 60 + 120 = 180 s after Waterfall. Then it drains back to Piddle.
                         if (prevHeldState == FlowState.Piddle)
                         {
-                            if (Clouds.Instance.RainLast > LastSecondsToPiddle) State = FlowState.Off;
+                            if (Clouds.Instance.RainLast > LastSecondsToPiddle) State = FlowState.Piddle;
                         }
                         else if (prevHeldState == FlowState.Waterfall)
                         {
-                            if (Clouds.Instance.RainLast > LastSecondsToPiddle + LastSecondsToPuddle) State = FlowState.Off;
+                            if (Clouds.Instance.RainLast > LastSecondsToPiddle + LastSecondsToPuddle) State = FlowState.Piddle;
                         }
                     }
                     
