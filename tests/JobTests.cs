@@ -247,6 +247,9 @@ public class JobTests : Game
         Assert.Equal(WaterfallState.Stopped, middle.State);
         Assert.Equal(WaterfallState.Stopped, low.State);
         Assert.Equal(0, low.renderer.material.GetFloat("_Max"));
+        Assert.Equal(WaterfallState.Flowing, top.State);
+        Run("wait 60");
+        Assert.Equal(WaterfallState.Stopped, top.State);
         Assert.False(Get<AudioSource>("WaterfallSound").isPlaying);
     }
 

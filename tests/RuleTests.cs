@@ -98,20 +98,23 @@ public class RuleTests : Game
     }
 
     [Fact]
-    public void PuddleLingersLongerAfterAWaterfallThanAfterAPiddle()
+    public void PuddleLingersLongerAfterAWaterfallThanAfterAPiddleThenDrains()
     {
+        Water top = Get<Water>("WaterTop");
         Run("wait 0.03");
         Assert.Equal(FlowState.Piddle, Rain(true, 0, 0));
         Assert.Equal(FlowState.Puddle, Rain(true, 31, 0));
+        Assert.Equal(WaterfallState.Enter, top.State);
         Assert.Equal(FlowState.Puddle, Rain(false, 31, 59));
-        Assert.Equal(FlowState.Off, Rain(false, 31, 61));
-        Rain(true, 0, 0);
+        Assert.Equal(FlowState.Piddle, Rain(false, 31, 61));
+        Assert.Equal(WaterfallState.Exit, top.State);
         Rain(true, 31, 0);
         Assert.Equal(FlowState.Waterfall, Rain(true, 46, 0));
         Assert.Equal(FlowState.Waterfall, Rain(false, 46, 119));
         Assert.Equal(FlowState.Puddle, Rain(false, 46, 121));
         Assert.Equal(FlowState.Puddle, Rain(false, 46, 170));
-        Assert.Equal(FlowState.Off, Rain(false, 46, 181));
+        Assert.Equal(FlowState.Piddle, Rain(false, 46, 181));
+        Assert.Equal(WaterfallState.Exit, top.State);
     }
 
     [Fact]
