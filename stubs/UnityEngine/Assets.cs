@@ -31,7 +31,7 @@ namespace UnityEngine
         }
 
         // Every object of that type, inactive ones and prefabs too.
-        public static Object[] FindObjectsOfTypeAll(Type type) { return Engine.Components(type, Engine.objects.Where(g => !g.destroyed)); }
+        public static Object[] FindObjectsOfTypeAll(Type type) { return Engine.Components(type, Engine.objects); }
 
         internal static Object Asset(string file)
         {

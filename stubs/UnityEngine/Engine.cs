@@ -71,13 +71,14 @@ namespace UnityEngine
             Call("OnGUI");
             foreach (Object o in toDestroy.ToList()) Kill(o);
             toDestroy.Clear();
+            objects.RemoveAll(g => g.destroyed);
             Input.Clear();
             if (levelToLoad >= 0) { int index = levelToLoad; levelToLoad = -1; LoadLevel(index); }
         }
 
         internal static void RequestLevel(int index) { levelToLoad = index; }
 
-        internal static IEnumerable<GameObject> Level() { return objects.Where(g => !g.prefab && !g.destroyed); }
+        internal static IEnumerable<GameObject> Level() { return objects.Where(g => !g.prefab); }
 
         static IEnumerable<MonoBehaviour> Behaviours()
         {
