@@ -67,7 +67,7 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToList())
                 if (!c.done && c.owner && c.Ready) c.Step();
             coroutines.RemoveAll(c => c.done || !c.owner);
-            foreach (Rigidbody r in FindObjectsOf<Rigidbody>()) r.transform.position += r.velocity * deltaTime;
+            foreach (Rigidbody r in (Rigidbody[])Object.FindObjectsOfType(typeof(Rigidbody))) r.transform.position += r.velocity * deltaTime;
             Call("OnGUI");
             foreach (Object o in toDestroy.ToList()) Kill(o);
             toDestroy.Clear();
@@ -84,8 +84,6 @@ namespace UnityEngine
         {
             return Level().Where(g => g.active).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => !b.destroyed);
         }
-
-        static T[] FindObjectsOf<T>() where T : Object { return (T[])Object.FindObjectsOfType(typeof(T)); }
 
         internal static Object[] Components(Type type, IEnumerable<GameObject> from)
         {
