@@ -48,13 +48,13 @@ public class LightMapManager : IEffect
 		
 		
 		// Maps percent 0..100 onto map indices, reversed. With numberOfSets 2 there are 6 maps:
-		// percent 40 gives 0.6*6-1 = 2.6, so maps 2 and 3 with blend 0.6. Between -1 and 0 the int
-		// cast truncates toward zero, so x is 0 and percentBetween is negative.
+		// percent 40 gives 0.6*6-1 = 2.6, so maps 2 and 3 with blend 0.6. Between -1 and 0 the floor
+		// gives x -1 and y 0; x is clamped to 0 below, so both are map 0 with a blend within 0..1.
 		adjustedPercent = ((100-percent)/100) * (numberOfSets*3) - 1;
 		
-		percentBetween = adjustedPercent - (int)adjustedPercent;
+		percentBetween = adjustedPercent - Mathf.Floor(adjustedPercent);
 		
-		currentMaps.x = (int)adjustedPercent;
+		currentMaps.x = Mathf.Floor(adjustedPercent);
 		
 		currentMaps.y = currentMaps.x + 1;
 		

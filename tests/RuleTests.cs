@@ -54,7 +54,7 @@ public class RuleTests : Game
     [Theory]
     [InlineData(0, 2, 2, 0.9f)]
     [InlineData(40, 0, 1, 0.8f)]
-    [InlineData(100, 0, 0, 0)]
+    [InlineData(96.4f, 0, 0, 0.108f)]
     public void LightmapPairAndBlendFollowPercent(float percent, int first, int second, float blend)
     {
         LightMapManager light = Get<LightMapManager>("TutorialPigStatue");
