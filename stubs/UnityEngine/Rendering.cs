@@ -48,10 +48,10 @@ namespace UnityEngine
             return values.TryGetValue(property, out value) && value is T ? (T)value : default(T);
         }
 
-        // The shader and every value set on the material.
+        // The shader, the texture offset and every value set on the material.
         public override string ToString()
         {
-            return "Material " + (shader == null ? "(no shader)" : shader.name) + string.Concat(values.OrderBy(v => v.Key, StringComparer.Ordinal)
+            return "Material " + (shader == null ? "(no shader)" : shader.name) + "; mainTextureOffset = " + mainTextureOffset + string.Concat(values.OrderBy(v => v.Key, StringComparer.Ordinal)
                 .Select(v => "; " + v.Key + " = " + (v.Value is Object ? ((Object)v.Value).name : v.Value)));
         }
     }
