@@ -132,16 +132,18 @@ public class Statue : MonoBehaviour {
         }
 
         
-        // Only the current period's pair is muted; the other pair keeps its last setting.
+        // The current period's pair follows activation; the other period's pair is muted.
         if (isDay) 
         {
             onDayMusic.mute = !IsActive;
             offDayMusic.mute = IsActive;
+            onNightMusic.mute = offNightMusic.mute = true;
         } 
         else 
         {
             onNightMusic.mute = !IsActive;
             offNightMusic.mute = IsActive;
+            onDayMusic.mute = offDayMusic.mute = true;
         }
         
 

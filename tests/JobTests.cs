@@ -52,6 +52,10 @@ public class JobTests : Game
         Assert.True(wind.GetComponentInChildren<Animation>().IsPlaying("beak_close"));
         Assert.False(At("WindPigStatue").FindChild("Fire").GetComponent<ParticleSystem>().isPlaying);
         Assert.True(wind.onDayMusic.mute);
+        // Active again, then night falls: only the night pair plays.
+        Run("key LeftShift", "move 0 10 -20", "wait 0.1");
+        Assert.True(wind.onDayMusic.mute);
+        Assert.False(wind.onNightMusic.mute);
     }
 
     [Fact]
