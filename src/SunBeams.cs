@@ -29,6 +29,7 @@ public class SunBeams : MonoBehaviour {
 			
 			
 			tintColor.a = 5*Mathf.Sin(Time.time/(i+1));
+			child.gameObject.renderer.material.SetColor("_TintColor", tintColor);
 		}
 		
 		

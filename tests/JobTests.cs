@@ -407,6 +407,7 @@ public class JobTests : Game
     {
         Run("wait 1");
         Near(new Vector3(5 * Mathf.Cos(20 * Mathf.Deg2Rad), 30, -5 * Mathf.Sin(20 * Mathf.Deg2Rad)), Position("Beam0"));
+        Near(5 * Mathf.Sin(Time.time / 2), Get<Renderer>("Beam1").material.GetColor("_TintColor").a);
     }
 
     [Fact]
