@@ -31,6 +31,7 @@ public class Bird : MonoBehaviour {
             if (dist <= NodeThreshold)
             {
                 currentNode = currentNode.nextNode;
+                dist = Vector3.Distance(myTransform.position, currentNode.transform.position);
             }
 
             //Slerp towards current node.

@@ -225,7 +225,13 @@ public class JobTests : Game
     [Fact]
     public void BirdFliesAlongItsNodesAndStopsAtTheLast()
     {
-        Run("wait 12");
+        // No step is longer than flySpeed a second, also where it takes the next node.
+        for (int i = 0; i < 360; i++)
+        {
+            Vector3 before = Position("Bird");
+            Run("wait 0.03");
+            Assert.True(Vector3.Distance(before, Position("Bird")) <= 5 / 30f + 1e-4f);
+        }
         Vector3 stop = Position("Bird");
         Assert.True(Vector3.Distance(stop, Position("Node2")) <= 1);
         Run("wait 1");
