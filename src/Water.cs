@@ -106,7 +106,9 @@ public class Water : MonoBehaviour
                 }
             case WaterfallState.Stopped:
                 {
-                    if (waterSoundEffects[0].GetComponent<AudioSource>().isPlaying)
+                    // The sounds are shared, so they stop only once no water flows.
+                    if (waterSoundEffects[0].GetComponent<AudioSource>().isPlaying &&
+                        !System.Array.Exists(FindObjectsOfType(typeof(Water)) as Water[], w => w.State == WaterfallState.Flowing))
                     {
                         for (int i = 0; i < waterSoundEffects.Length; i++)
                         {

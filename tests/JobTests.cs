@@ -248,6 +248,7 @@ public class JobTests : Game
         Run("move 0 10 40", "wait 32");
         Assert.Equal(WaterfallState.Flowing, top.State);
         Assert.Equal(WaterfallState.Stopped, middle.State);
+        Assert.True(Get<AudioSource>("WaterfallSound").isPlaying);
         Run("wait 17");
         Assert.Equal(WaterfallState.Flowing, middle.State);
         Assert.Equal(WaterfallState.Flowing, low.State);
