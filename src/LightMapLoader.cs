@@ -15,6 +15,7 @@ public class LightMapLoader : MonoBehaviour {
     public Texture2D map2;
     
     bool load =true;
+    WWW www;
 	
 	// Use this for initialization
 	void Start () {
@@ -28,8 +29,8 @@ public class LightMapLoader : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// load is cleared after the first call, so the texture is requested once, on the first
-		// frame.
+		// The texture is requested once, on the first frame; load is cleared once the request is
+		// done and the texture set.
 		if(load)
 		{
 			LoadLightmaps();
@@ -45,7 +46,8 @@ public class LightMapLoader : MonoBehaviour {
 		// Day, Mapset0 folder is read.
 		string filename = dirName + "/Scenes/" + Application.loadedLevelName + "/Day/Mapset0/LightmapFar-" + mapNumber + ".exr";
 
-		WWW www = new WWW("file://" + filename);
+		if (www == null) www = new WWW("file://" + filename);
+		if (!www.isDone) return;
 		
 		renderer.material.SetTexture("_LightMap",www.texture);
 		

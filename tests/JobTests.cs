@@ -154,7 +154,8 @@ public class JobTests : Game
     [Fact]
     public void LightMapLoaderLoadsItsLightmapOnce()
     {
-        Run("wait 0.03");
+        // Requested on the first frame, set once the request is done.
+        Run("wait 0.1");
         Material material = Get<Renderer>("FarIsland").material;
         Assert.Equal("LightmapFar-0", material.GetTexture("_LightMap").name);
         material.SetTexture("_LightMap", null);

@@ -55,14 +55,19 @@ namespace UnityEngine
 
     public class WWW
     {
-        public readonly Texture2D texture;
+        readonly Texture2D loaded;
+        readonly double requested = Engine.now;
 
         // Reads a file:// URL; a missing file gives no texture and logs an error.
         public WWW(string url)
         {
             string file = new Uri(url).LocalPath;
-            if (File.Exists(file)) texture = Resources.Asset(file) as Texture2D;
+            if (File.Exists(file)) loaded = Resources.Asset(file) as Texture2D;
             else Debug.LogError("WWW: cannot read " + url);
         }
+
+        // As a download, the request is done from the next frame on; until then there is no texture.
+        public bool isDone { get { return Engine.now > requested; } }
+        public Texture2D texture { get { return isDone ? loaded : null; } }
     }
 }
