@@ -14,7 +14,7 @@ public class BeamScript : IEffect
 		// Scrolls the texture along y at half a texture per second.
 		mat.mainTextureOffset -= Vector2.up * 0.5f * Time.deltaTime;
 		
-		if(mat.mainTextureOffset.y >= 1)
+		if(mat.mainTextureOffset.y <= -1)
 		{
 			mat.mainTextureOffset = Vector2.zero;
 		}
