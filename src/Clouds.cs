@@ -167,7 +167,7 @@ public class Clouds : IEffect
 			{
 				clouds[i].gameObject.SetActiveRecursively(true);
 		
-				if(clouds[i].gameObject.rigidbody.velocity == Vector3.zero)
+				if(clouds[i].gameObject.rigidbody.velocity != Vector3.zero)
 				{
 					clampVector = clouds[i].gameObject.rigidbody.velocity;
 					clampVector.x = Mathf.Clamp(clampVector.x,-25,25);
