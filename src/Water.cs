@@ -32,6 +32,7 @@ public class Water : MonoBehaviour
     // The Unity Material.
     private Material mat;
     private GameObject[] waterSoundEffects;
+    private Water[] waters;
     #endregion
 
     
@@ -42,6 +43,7 @@ public class Water : MonoBehaviour
         mat = renderer.material;
         distSqr = distToActivate * distToActivate;
         waterSoundEffects = GameObject.FindGameObjectsWithTag("WaterFallSoundEffect");
+        waters = FindObjectsOfType(typeof(Water)) as Water[];
 	}
 	
 	// Update every number of frames.
@@ -108,7 +110,7 @@ public class Water : MonoBehaviour
                 {
                     // The sounds are shared, so they stop only once no water flows.
                     if (waterSoundEffects[0].GetComponent<AudioSource>().isPlaying &&
-                        !System.Array.Exists(FindObjectsOfType(typeof(Water)) as Water[], w => w.State == WaterfallState.Flowing))
+                        !System.Array.Exists(waters, w => w.State == WaterfallState.Flowing))
                     {
                         for (int i = 0; i < waterSoundEffects.Length; i++)
                         {
