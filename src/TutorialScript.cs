@@ -6,7 +6,7 @@ public class TutorialScript : MonoBehaviour {
     Renderer thisRend;
     private int iterator;
     int tutorialLength;
-    private int screenWidth;
+    private int halfScreenWidth;
     float z;
 
 	// Use this for initialization
@@ -14,8 +14,8 @@ public class TutorialScript : MonoBehaviour {
         thisRend = GetComponent<Renderer>();
         thisRend.material.mainTexture = tutorial[iterator];
         tutorialLength = tutorial.Length;
-        // Holds half the screen width, used to split the screen into back and forward halves.
-        screenWidth = Screen.width / 2;
+        // Splits the screen into back and forward halves.
+        halfScreenWidth = Screen.width / 2;
 	}
 	
 	// Update is called once per frame
@@ -26,7 +26,7 @@ public class TutorialScript : MonoBehaviour {
             Touch myTouch = Input.touches[0];
             // A tap on the left half goes back, down to no further than the first page; the right
             // half goes forward.
-            if (myTouch.position.x < screenWidth)
+            if (myTouch.position.x < halfScreenWidth)
             {
                 if (iterator > 0) iterator--;
             }
