@@ -103,13 +103,13 @@ public class Statue : MonoBehaviour {
         Vector3 camDir = ARCam.transform.forward;
         Vector3 statueDir = (transform.position - camPos).normalized;
         RaycastHit info;
-        float infinity = 500;
+        float rayLength = 500;
         // Visibility is only tested when the statue is inside a cone around the camera; 0.98 is
         // roughly 11 degrees off-centre.
         if (Vector3.Dot(camDir, statueDir) > targetingPrecision)
         {
             // Visible only if the first hit on the masked layers is this statue's own collider.
-            Physics.Raycast(camPos, statueDir, out info, infinity, mask);
+            Physics.Raycast(camPos, statueDir, out info, rayLength, mask);
             isVisible = info.collider == myCollider;
         }
         else
