@@ -43,16 +43,16 @@ public class Dust : IEffect
 			}
 		
 		//randomize
-		int skipOne = 0;
+		int swapIndex = 0;
 		// Shuffles the order so a different set of dust clouds starts first each session.
 		for (int i = dustClouds.Length - 1; i >= 0; i--)
 		{
 			// Random.Range with ints excludes i, so the swap partner is always below i. When i is
 			// 0 it returns 0.
-			skipOne = Random.Range(0,i);
+			swapIndex = Random.Range(0,i);
 			
-			GameObject t = dustClouds[skipOne];
-			dustClouds[skipOne] = dustClouds[i];
+			GameObject t = dustClouds[swapIndex];
+			dustClouds[swapIndex] = dustClouds[i];
 			dustClouds[i] = t; 
 		}
 	}
