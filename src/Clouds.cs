@@ -189,22 +189,22 @@ public class Clouds : IEffect
         {
             for (int i = 0; i < rainSheet.Length; i++)
             {
-                Color imat = rainSheet[i].renderer.material.color;
+                Color sheetColor = rainSheet[i].renderer.material.color;
                 
                 // Lerp with deltaTime eases the rain sheets toward the target alpha over roughly a
                 // second or more.
-                imat.a = Mathf.Lerp(imat.a, maxRainAlpha, Time.deltaTime);
-                rainSheet[i].renderer.material.color = imat;
+                sheetColor.a = Mathf.Lerp(sheetColor.a, maxRainAlpha, Time.deltaTime);
+                rainSheet[i].renderer.material.color = sheetColor;
             }
         }
         else
         {
             for (int i = 0; i < rainSheet.Length; i++)
             {
-                Color imat = rainSheet[i].renderer.material.color;
+                Color sheetColor = rainSheet[i].renderer.material.color;
 				
-				imat.a = Mathf.Lerp(imat.a, 0, Time.deltaTime);
-				rainSheet[i].renderer.material.color = imat;
+				sheetColor.a = Mathf.Lerp(sheetColor.a, 0, Time.deltaTime);
+				rainSheet[i].renderer.material.color = sheetColor;
 				
 			}
         }
