@@ -25,8 +25,8 @@ public class CloudShadow : MonoBehaviour {
 	{
 		// The cloud centre is sent in camera-local space, so the shader works relative to the
 		// view.
-		Vector3 x = cameraTransform.InverseTransformDirection(myTransform.position - cameraTransform.position);
-		mat.SetVector("_CenterPoint", x);
+		Vector3 centerPoint = cameraTransform.InverseTransformDirection(myTransform.position - cameraTransform.position);
+		mat.SetVector("_CenterPoint", centerPoint);
 		
 		Vector3 dif = (worldCenter.position - myTransform.position);
 		dif.y = 0;
