@@ -182,9 +182,9 @@ public class Tutorial : MonoBehaviour {
 			// Y is zeroed so only the horizontal angle around the statue counts, not height
 			// changes.
 			fromCamVector.y = 0.0f;
-			Vector3 test = activationPosition - TutorialStatue.transform.position;
-			test.y = 0.0f;
-			float dot = Vector3.Dot(fromCamVector.normalized, test.normalized);
+			Vector3 fromActivationVector = activationPosition - TutorialStatue.transform.position;
+			fromActivationVector.y = 0.0f;
+			float dot = Vector3.Dot(fromCamVector.normalized, fromActivationVector.normalized);
 			if (dot < dotThreshold)
 			{
 				rotated = true;
